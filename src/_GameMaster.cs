@@ -23,6 +23,7 @@ public class _GameMaster : MonoBehaviour {
 	public bool gameOver;
 
 	void Awake () {
+		gameMaster = this;
 		// Time scale is global and stays set across scene loads, so a pause from an earlier round
 		// would otherwise carry over.
 		Time.timeScale = 1;
