@@ -366,7 +366,7 @@ namespace UnityEngine {
 		}
 
 		static List<MonoBehaviour> Scripts() {
-			return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(s => s.enabled).ToList();
+			return Object.FindObjectsOfType(typeof(MonoBehaviour)).Cast<MonoBehaviour>().Where(s => s.enabled).ToList();
 		}
 
 		internal static void Enable(MonoBehaviour script) {
