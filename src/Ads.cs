@@ -37,7 +37,9 @@ public class Ads : MonoBehaviour
     /// </summary>
     void OnLevelWasLoaded(int level)
     {
-       
+        // A later copy is destroyed only at the end of the frame and never made a banner.
+        if (bannerView == null)
+            return;
 
         if (level == 0)
         {

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 public class pointsANIM : MonoBehaviour
 {
-    public Vector2 originalScale;
+    public Vector3 originalScale;
     public int pointValue;
     public Text pointText;
 

@@ -30,8 +30,9 @@ namespace UnityEngine {
 			return copy;
 		}
 
+		// The object goes at the end of the frame, as in the engine.
 		public static void Destroy(Object obj) {
-			Engine.objects.Remove((GameObject)obj);
+			Engine.destroyed.Add((GameObject)obj);
 		}
 
 		public static void DontDestroyOnLoad(Object target) {
@@ -308,6 +309,7 @@ namespace UnityEngine {
 	// taps and hits on.
 	public static class Engine {
 		internal static List<GameObject> objects = new List<GameObject>();
+		internal static List<GameObject> destroyed = new List<GameObject>();
 		internal static List<(MonoBehaviour script, string method, float due)> invokes = new List<(MonoBehaviour, string, float)>();
 		internal static (string name, Action build)[] scenes;
 		internal static float time;
@@ -315,6 +317,7 @@ namespace UnityEngine {
 		// Starts a run on the first scene, which gets no OnLevelWasLoaded, as in the engine.
 		public static void Play(params (string name, Action build)[] buildSettings) {
 			objects.Clear();
+			destroyed.Clear();
 			invokes.Clear();
 			PlayerPrefs.ints.Clear();
 			Time.timeScale = 1f;
@@ -328,6 +331,7 @@ namespace UnityEngine {
 			Build(index);
 			foreach (MonoBehaviour script in Scripts())
 				Send(script, "OnLevelWasLoaded", index);
+			EndFrame();
 		}
 
 		static void Build(int index) {
@@ -336,6 +340,7 @@ namespace UnityEngine {
 		}
 
 		// One frame: Start where it is due, Update, then the Invoke'd methods whose scaled delay has passed.
+		// Destroyed objects go last.
 		public static void Step(float seconds, KeyCode released = KeyCode.None) {
 			Time.deltaTime = seconds * Time.timeScale;
 			time += Time.deltaTime;
@@ -352,6 +357,12 @@ namespace UnityEngine {
 				invokes.Remove(i);
 				Send(i.script, i.method);
 			}
+			EndFrame();
+		}
+
+		static void EndFrame() {
+			objects.RemoveAll(destroyed.Contains);
+			destroyed.Clear();
 		}
 
 		// A tap reaches the object only while its collider is enabled.

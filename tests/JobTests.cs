@@ -212,7 +212,7 @@ public class JobTests {
 		Assert.Equal(new Vector3(scale.x + 0.007f, scale.y + 0.007f, scale.z + 0.007f), points.transform.localScale);
 		Engine.Step(0.3f);
 		Assert.False(points.activeInHierarchy);
-		Assert.Equal((scale.x, scale.y), (points.transform.localScale.x, points.transform.localScale.y));
+		Assert.Equal(ObjectPoolerScript.current.pointPopUp.transform.localScale, points.transform.localScale);
 	}
 
 	[Fact]
