@@ -389,7 +389,7 @@ namespace UnityEngine {
 				Send(script, "OnEnable");
 		}
 
-		// Calls the script's method of that name, if it has one; a destroyed object gets no more messages.
+		// Calls the script's method of that name, if it has one; an object gone from the scene gets no more messages.
 		internal static void Send(MonoBehaviour script, string message, object value = null) {
 			MethodInfo method = script.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			if (method != null && objects.Contains(script.gameObject))
