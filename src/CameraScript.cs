@@ -14,7 +14,7 @@ public class CameraScript : MonoBehaviour
     {
         // Rounded to two decimals so the exact equality checks below can match; 1920x1080 gives
         // 1.7777, stored as 1.78.
-        screenAspect = Mathf.Round((float)Screen.width / (float)Screen.height * 100f) / 100f;
+        screenAspect = Mathf.Round((float)Screen.width / Screen.height * 100f) / 100f;
 		Debug.Log("Screen Aspect Ratio = " + screenAspect);
         //1 : 1
 		if (screenAspect == 1f)

@@ -51,56 +51,56 @@ public class ObjectPoolerScript : MonoBehaviour {
 			// An amount of zero or less leaves the list empty, and the first Get call then has to
 			// grow it.
 			for(int i = 0; i < poofCloudsAmount; i++) {
-			GameObject obj = (GameObject)Instantiate(poofClouds);
+			GameObject obj = Instantiate(poofClouds);
 			obj.SetActive(false);
 			pooledPoofClouds.Add(obj);
 			}
 
 		pooledPointPopUps = new List<GameObject>();
 		for(int i = 0; i < pointPopUpAmount; i++) {
-			GameObject obj = (GameObject)Instantiate(pointPopUp);
+			GameObject obj = Instantiate(pointPopUp);
 			obj.SetActive(false);
 			pooledPointPopUps.Add(obj);
 		}
 
 		pooledGreenApples = new List<GameObject>();
 		for(int i = 0; i < greenAppleAmount; i++) {
-			GameObject obj = (GameObject)Instantiate(greenApple);
+			GameObject obj = Instantiate(greenApple);
 			obj.SetActive(false);
 			pooledGreenApples.Add(obj);
 		}
 
 		pooledYellowApples = new List<GameObject>();
 		for(int i = 0; i < yellowAppleAmount; i++) {
-			GameObject obj = (GameObject)Instantiate(yellowApple);
+			GameObject obj = Instantiate(yellowApple);
 			obj.SetActive(false);
 			pooledYellowApples.Add(obj);
 		}
 
 		pooledRedApples = new List<GameObject>();
 		for(int i = 0; i < redAppleAmount; i++) {
-			GameObject obj = (GameObject)Instantiate(redApple);
+			GameObject obj = Instantiate(redApple);
 			obj.SetActive(false);
 			pooledRedApples.Add(obj);
 		}
 
 		pooledBlackApples = new List<GameObject>();
 		for(int i = 0; i < blackAppleAmount; i++) {
-			GameObject obj = (GameObject)Instantiate(blackApple);
+			GameObject obj = Instantiate(blackApple);
 			obj.SetActive(false);
 			pooledBlackApples.Add(obj);
 		}
 
 		pooledFlowers = new List<GameObject>();
 		for(int i = 0; i < flowerAmount; i++) {
-			GameObject obj = (GameObject)Instantiate(flower);
+			GameObject obj = Instantiate(flower);
 			obj.SetActive(false);
 			pooledFlowers.Add(obj);
 		}
 
 		pooledPresents = new List<GameObject>();
 		for(int i = 0; i < presentAmount; i++) {
-			GameObject obj = (GameObject)Instantiate(present);
+			GameObject obj = Instantiate(present);
 			obj.SetActive(false);
 			pooledPresents.Add(obj);
 		}
@@ -120,7 +120,7 @@ public class ObjectPoolerScript : MonoBehaviour {
 		// check for null.
 		if(willGrow) {
 			Debug.Log ("MAKE NEW POOF CLOUD");
-			GameObject obj = (GameObject)Instantiate(poofClouds);
+			GameObject obj = Instantiate(poofClouds);
 			// The new object is added as instantiated and is not deactivated, so it counts as in
 			// use from the start.
 			pooledPoofClouds.Add (obj);
@@ -138,7 +138,7 @@ public class ObjectPoolerScript : MonoBehaviour {
 		}
 		if(willGrow) {
 			Debug.Log ("MAKE NEW POINT POP UP");
-			GameObject obj = (GameObject)Instantiate(pointPopUp);
+			GameObject obj = Instantiate(pointPopUp);
 			pooledPointPopUps.Add (obj);
 			return obj;
 		}
@@ -154,7 +154,7 @@ public class ObjectPoolerScript : MonoBehaviour {
 		}
 		if(willGrow) {
 			Debug.Log ("MAKE NEW POINT POP UP");
-			GameObject obj = (GameObject)Instantiate(greenApple);
+			GameObject obj = Instantiate(greenApple);
 			pooledGreenApples.Add (obj);
 			return obj;
 		}
@@ -171,7 +171,7 @@ public class ObjectPoolerScript : MonoBehaviour {
 		}
 		if(willGrow) {
 			Debug.Log ("MAKE NEW POINT POP UP");
-			GameObject obj = (GameObject)Instantiate(yellowApple);
+			GameObject obj = Instantiate(yellowApple);
 			pooledYellowApples.Add (obj);
 			return obj;
 		}
@@ -187,7 +187,7 @@ public class ObjectPoolerScript : MonoBehaviour {
 		}
 		if(willGrow) {
 			Debug.Log ("MAKE NEW POINT POP UP");
-			GameObject obj = (GameObject)Instantiate(redApple);
+			GameObject obj = Instantiate(redApple);
 			pooledRedApples.Add (obj);
 			return obj;
 		}
@@ -203,7 +203,7 @@ public class ObjectPoolerScript : MonoBehaviour {
 		}
 		if(willGrow) {
 			Debug.Log ("MAKE NEW POINT POP UP");
-			GameObject obj = (GameObject)Instantiate(blackApple);
+			GameObject obj = Instantiate(blackApple);
 			pooledBlackApples.Add (obj);
 			return obj;
 		}
@@ -219,7 +219,7 @@ public class ObjectPoolerScript : MonoBehaviour {
 		}
 		if(willGrow) {
 			Debug.Log ("MAKE NEW POINT POP UP");
-			GameObject obj = (GameObject)Instantiate(flower);
+			GameObject obj = Instantiate(flower);
 			pooledFlowers.Add (obj);
 			return obj;
 		}
@@ -235,7 +235,7 @@ public class ObjectPoolerScript : MonoBehaviour {
 		}
 		if(willGrow) {
 			Debug.Log ("MAKE NEW POINT POP UP");
-			GameObject obj = (GameObject)Instantiate(present);
+			GameObject obj = Instantiate(present);
 			pooledPresents.Add (obj);
 			return obj;
 		}

@@ -13,8 +13,8 @@ namespace UnityEngine {
 		public string name;
 
 		// Copies the object with its tag, active flag, transform and components; the copy is a root.
-		public static Object Instantiate(Object original) {
-			GameObject from = (GameObject)original;
+		public static T Instantiate<T>(T original) where T : Object {
+			GameObject from = (GameObject)(Object)original;
 			GameObject copy = new GameObject(from.name) { tag = from.tag, active = false };
 			copy.transform.position = from.transform.position;
 			copy.transform.rotation = from.transform.rotation;
@@ -27,7 +27,7 @@ namespace UnityEngine {
 				copy.components.Add(clone);
 			}
 			copy.SetActive(from.active);
-			return copy;
+			return (T)(Object)copy;
 		}
 
 		// The object goes at the end of the frame, as in the engine.
