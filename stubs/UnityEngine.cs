@@ -214,10 +214,6 @@ namespace UnityEngine {
 			this.y = y;
 			this.z = z;
 		}
-
-		public static implicit operator Vector2(Vector3 v) {
-			return new Vector2(v.x, v.y);
-		}
 	}
 
 	public struct Quaternion {
